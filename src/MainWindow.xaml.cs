@@ -93,9 +93,9 @@ namespace PathCreator
                 }
                 catch (COMException)
                 {
+                    // コピーできなければ閉じない
+                    return;
                 }
-                // Auto-close still runs when the clipboard write fails with a COMException, which
-                // is swallowed.
                 if (PathCreatorRegistry.IsAutoClose)
                 {
                     this.Close();
@@ -113,6 +113,8 @@ namespace PathCreator
                 }
                 catch (COMException)
                 {
+                    // コピーできなければ閉じない
+                    return;
                 }
                 if (PathCreatorRegistry.IsAutoClose)
                 {
@@ -265,6 +267,7 @@ namespace PathCreator
                 catch (Exception)
                 {
                     workPath = this.txtSelectSourceFile.Text;
+                    workMsg = string.Empty;
                 }
             }
 
@@ -439,6 +442,8 @@ namespace PathCreator
             if (path != null)
             {
                 this.txtSelectSourceFile.Text = path;
+                // TextBox に同じテキストを挿入させない
+                e.Handled = true;
             }
 
             // The drop is reported as no effect, so the drag source never treats it as a move.
