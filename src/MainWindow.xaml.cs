@@ -420,7 +420,7 @@ namespace PathCreator
 
         private void txtSelectSourceFile_PreviewDragOver(object sender, DragEventArgs e)
         {
-            if (IsValidPathString(e) != null)
+            if (GetValidPathString(e) != null)
             {
                 e.Effects = System.Windows.DragDropEffects.Copy;
             }
@@ -437,7 +437,7 @@ namespace PathCreator
         {
             e.Handled = false;
 
-            string path = IsValidPathString(e);
+            string path = GetValidPathString(e);
 
             if (path != null)
             {
@@ -450,7 +450,7 @@ namespace PathCreator
             e.Effects = DragDropEffects.None;
         }
 
-        private string IsValidPathString(DragEventArgs args)
+        private string GetValidPathString(DragEventArgs args)
         {
             string path = null;
 
