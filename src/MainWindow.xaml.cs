@@ -382,19 +382,19 @@ namespace PathCreator
         private void MultiLineUNCTextBox(bool isMLine)
         {
             double height;
-            double lin;
+            double textBoxHeight;
 
             if (isMLine == false)
             {
                 height = initWindowHeight;
-                lin = 24;
+                textBoxHeight = 24;
             }
             else
             {
                 // The window grows by exactly the extra box height; with a starting height of 200
                 // it becomes 200 + 120 - 24 = 296.
                 height = initWindowHeight + 120 - 24;
-                lin = 120;
+                textBoxHeight = 120;
             }
 
             // レジストリに保存
@@ -406,7 +406,7 @@ namespace PathCreator
             this.Height = height;
 
             // テキストボックスの高さを変更
-            txtFileUNC.Height = lin;
+            txtFileUNC.Height = textBoxHeight;
         }
 
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
